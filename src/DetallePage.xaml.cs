@@ -8,6 +8,7 @@ using System.Text.Json;
 using System.Threading.Tasks;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Storage;
+using RoomingList.UIVelrobexMauiApp.Models;
 
 namespace mauiEVNOVIAAmaLlaves
 {
@@ -414,9 +415,7 @@ namespace mauiEVNOVIAAmaLlaves
             string lEstadoH = HabitacionActual.ESTADO;
             try
             {
-                // This handler disables cmdLimpiar, not cmdIniciarLimpiar, so its own button stays
-                // enabled while the request runs.
-                cmdLimpiar.IsEnabled = false;
+                cmdIniciarLimpiar.IsEnabled = false;
                 LoadingOverlay.IsVisible = true;
 
 
@@ -510,7 +509,7 @@ namespace mauiEVNOVIAAmaLlaves
             finally
             {
                 LoadingOverlay.IsVisible = false;
-                cmdLimpiar.IsEnabled = true;
+                cmdIniciarLimpiar.IsEnabled = true;
             }
         }
 

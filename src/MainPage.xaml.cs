@@ -5,6 +5,7 @@ using System.Text;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using System.Windows.Input;
+using RoomingList.UIVelrobexMauiApp.Models;
 
 namespace mauiEVNOVIAAmaLlaves
 {
@@ -240,7 +241,10 @@ namespace mauiEVNOVIAAmaLlaves
         protected void OnPropertyChanged([CallerMemberName] string name = null)
             => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
     }
+}
 
+namespace mauiEVNOVIAAmaLlaves.FileMaker
+{
     public class cHabitacionLimpieza
     {
         public string NO_CUARTO { get; set; } = string.Empty;

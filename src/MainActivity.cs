@@ -1,0 +1,8 @@
+using Android.App;
+
+namespace mauiEVNOVIAAmaLlaves;
+
+[Activity(MainLauncher = true)]
+public class MainActivity : MauiAppCompatActivity
+{
+}

@@ -1,0 +1,6 @@
+namespace mauiEVNOVIAAmaLlaves;
+
+public static class MauiProgram
+{
+	public static MauiApp CreateMauiApp() => MauiApp.CreateBuilder().UseMauiApp<App>().Build();
+}

@@ -1,0 +1,7 @@
+namespace RoomingList.UIVelrobexMauiApp.Models
+{
+    public class Recamarera
+    {
+        public string NOMBRE_RECAMARERA { get; set; }
+    }
+}
