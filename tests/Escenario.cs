@@ -124,7 +124,7 @@ public sealed class Escenario : IAsyncDisposable
     {
         lista ??= await AbrirListaAsync();
         var tap = (TapGestureRecognizer)Fila(lista, noCuarto).GestureRecognizers[0];
-        tap.Command.Execute(tap.CommandParameter);
+        tap.Command!.Execute(tap.CommandParameter);
         await EsperarAsync(() => Shell.Current.CurrentPage is DetallePage, "DetallePage");
         var detalle = (DetallePage)Shell.Current.CurrentPage;
         await EsperarAsync(() => detalle.Recamareras.Count > 0 && !Overlay(detalle).IsVisible, "detalle");

@@ -1,6 +1,7 @@
 // Stand-in for MAUI's Android MauiAppCompatActivity: its OnCreate creates the app's window, as the
 // device's activity does, and gives the window and each page that enters it a plain handler (see
-// PlatformLayer.cs), so that DisplayAlert completes.
+// PlatformLayer.cs), so that DisplayAlert completes. RunOnUiThread runs work on the device's main
+// thread.
 using Microsoft.Maui.Controls;
 
 namespace Microsoft.Maui
@@ -19,11 +20,6 @@ namespace Microsoft.Maui
 
 			window.DescendantAdded += (_, e) => DarHandler(e.Element as Page, context);
 			DarHandler(window.Page, context);
-
-			IWindow plataforma = window;
-			plataforma.Created();
-			plataforma.Activated();
-			plataforma.Resumed();
 		}
 
 		/// <summary>As on Android: the action runs on the main thread, where the user's input arrives.</summary>
