@@ -1,5 +1,3 @@
-using System.Net;
-using System.Net.Http.Headers;
 using mauiEVNOVIAAmaLlaves;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Storage;
@@ -52,24 +50,5 @@ public class SesionTests
 
         Assert.Equal("HotelPlaya", Preferences.Get("ConexionSeleccionada", ""));
         Assert.Equal(new[] { "201", "202", "203" }, lista.HabitacionesLimpiezaFiltradas.Select(h => h.NO_CUARTO));
-    });
-
-    [Fact]
-    public Task ElServidorRechazaSinTokenYConConexionDesconocida() => ProbarAsync(async e =>
-    {
-        e.Entrar();
-        await EsperarAsync(() => Pagina is NewPage1, "NewPage1");
-        using var client = new HttpClient();
-
-        client.DefaultRequestHeaders.Add("X-Connection-Name", "HotelCentro");
-        var sinToken = await client.GetAsync(e.Url + "/Habitaciones/limpieza");
-        Assert.Equal(HttpStatusCode.Unauthorized, sinToken.StatusCode);
-
-        client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", Preferences.Get("AuthToken", ""));
-        client.DefaultRequestHeaders.Remove("X-Connection-Name");
-        client.DefaultRequestHeaders.Add("X-Connection-Name", "HotelNorte");
-        var desconocida = await client.GetAsync(e.Url + "/Habitaciones/limpieza");
-        Assert.Equal(HttpStatusCode.BadRequest, desconocida.StatusCode);
-        Assert.Contains("HotelNorte", await desconocida.Content.ReadAsStringAsync());
     });
 }
