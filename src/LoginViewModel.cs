@@ -8,8 +8,7 @@ namespace mauiEVNOVIAAmaLlaves
 {
     public class LoginViewModel : INotifyPropertyChanged
     {
-        // Starts as the server of the last sign in.
-        private string url = Preferences.Get("URLEndPoint", "");
+        private string url;
         public string URL
         {
             get => url;
