@@ -275,7 +275,7 @@ namespace mauiEVNOVIAAmaLlaves
 
         /// <summary>
         /// Maps a dirty state to its clean counterpart: S→O, D→L, C→R. The local ESTADO changes
-        /// before the POST is sent.
+        /// before the POST is sent, and goes back to lEstadoH if the POST fails.
         /// </summary>
         private async void OnLimpiarClicked(object sender, EventArgs e)
         {
@@ -387,6 +387,7 @@ namespace mauiEVNOVIAAmaLlaves
                     if (!response.IsSuccessStatusCode)
                     {
                         var error = await response.Content.ReadAsStringAsync();
+                        HabitacionActual.ESTADO = lEstadoH;
                         await DisplayAlert("Error", "No se pudo actualizar: " + error, "OK");
                         return;
                     }
@@ -397,6 +398,7 @@ namespace mauiEVNOVIAAmaLlaves
             }
             catch (Exception ex)
             {
+                HabitacionActual.ESTADO = lEstadoH;
                 await DisplayAlert("Error", "Ocurrió un error: " + ex.Message, "OK");
             }
             finally
@@ -603,6 +605,7 @@ namespace mauiEVNOVIAAmaLlaves
                     if (!response.IsSuccessStatusCode)
                     {
                         var error = await response.Content.ReadAsStringAsync();
+                        HabitacionActual.ESTADO = lEstadoH;
                         await DisplayAlert("Error", "No se pudo actualizar: " + error, "OK");
                         return;
                     }
@@ -614,6 +617,7 @@ namespace mauiEVNOVIAAmaLlaves
             }
             catch (Exception ex)
             {
+                HabitacionActual.ESTADO = lEstadoH;
                 await DisplayAlert("Error", "Ocurrió un error: " + ex.Message, "OK");
             }
             finally
@@ -701,6 +705,7 @@ namespace mauiEVNOVIAAmaLlaves
                     if (!response.IsSuccessStatusCode)
                     {
                         var error = await response.Content.ReadAsStringAsync();
+                        HabitacionActual.ESTADO = lEstadoH;
                         await DisplayAlert("Error", "No se pudo actualizar: " + error, "OK");
                         return;
                     }
@@ -709,6 +714,7 @@ namespace mauiEVNOVIAAmaLlaves
             }
             catch (Exception ex)
             {
+                HabitacionActual.ESTADO = lEstadoH;
                 await DisplayAlert("Error", "Ocurrió un error: " + ex.Message, "OK");
             }
             finally

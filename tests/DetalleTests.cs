@@ -122,13 +122,28 @@ public class DetalleTests
     });
 
     [Fact]
-    public Task UnCambioQueElServidorRechazaMuestraSuMensaje() => ProbarAsync(async e =>
+    public Task UnCambioQueElServidorRechazaMuestraSuMensajeYDejaElEstado() => ProbarAsync(async e =>
     {
-        var detalle = await e.AbrirDetalleAsync("102");
+        var limpia = await e.AbrirDetalleAsync("102");
         e.Centro.Habitaciones.RemoveAll(h => h.NO_CUARTO == "102");
 
-        Boton(detalle, "Ensuciar").SendClicked();
+        Boton(limpia, "Ensuciar").SendClicked();
 
         await e.EsperarAlertaAsync("Error: No se pudo actualizar: No existe la habitación 102.");
+        // Each refused change leaves the room in the state that the server still holds.
+        Assert.True(Muestra(limpia, "Libre LIMPIO"));
+
+        var sucia = await e.AbrirDetalleAsync("105", await VolverAsync());
+        e.Centro.Habitaciones.RemoveAll(h => h.NO_CUARTO == "105");
+        Todos<Picker>(sucia).Single().SelectedIndex = 0;
+        Boton(sucia, "Limpiar").SendClicked();
+        await e.EsperarAlertaAsync("Error: No se pudo actualizar: No existe la habitación 105.");
+        Assert.True(Muestra(sucia, "Ocupado SUCIO"));
+
+        var bloqueada = await e.AbrirDetalleAsync("101", await VolverAsync());
+        e.Centro.Habitaciones.RemoveAll(h => h.NO_CUARTO == "101");
+        Boton(bloqueada, "Desbloquear").SendClicked();
+        await e.EsperarAlertaAsync("Error: No se pudo actualizar: No existe la habitación 101.");
+        Assert.True(Muestra(bloqueada, "Bloqueado"));
     });
 }

@@ -12,12 +12,13 @@ namespace RoomingList.UIVelrobexMauiApp.Models
             get => _estado;
             set
             {
-                // The event fires only for ESTADO and only on a real change, so repeating the same
-                // code stays silent.
+                // The event fires for ESTADO and its EstadoTexto, and only on a real change, so
+                // repeating the same code stays silent.
                 if (_estado != value)
                 {
                     _estado = value;
                     PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(ESTADO)));
+                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(EstadoTexto)));
                 }
             }
         }

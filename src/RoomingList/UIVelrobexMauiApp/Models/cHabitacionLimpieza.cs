@@ -12,12 +12,13 @@ namespace RoomingList.UIVelrobexMauiApp.Models
             get => _estado;
             set
             {
-                // Raises PropertyChanged only when the code actually changes; assigning the same
-                // value, null included, notifies nothing.
+                // Raises PropertyChanged for ESTADO and EstadoTexto only when the code actually
+                // changes; assigning the same value, null included, notifies nothing.
                 if (_estado != value)
                 {
                     _estado = value;
                     PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(ESTADO)));
+                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(EstadoTexto)));
                 }
             }
         }
