@@ -400,8 +400,8 @@ namespace mauiEVNOVIAAmaLlaves.FileMaker
             raw = raw.Replace("/", "-");
 
             // This parse uses the invariant culture, month first like the slash dates above,
-            // whatever the device culture. A value with an offset such as "-05:00" is converted to local
-            // time, so the result can differ from the written clock time.
+            // whatever the device culture. A value with an offset such as "-05:00" is converted
+            // to local time, so the result can differ from the written clock time.
             if (DateTime.TryParse(raw, System.Globalization.CultureInfo.InvariantCulture, out var value))
                 return value;
 
