@@ -191,16 +191,16 @@ namespace mauiEVNOVIAAmaLlaves
 
                         if (responseH.IsSuccessStatusCode)
                         {
-                            var huestped = await responseH.Content.ReadFromJsonAsync<cHuesped>();
-                            if (huestped != null)
+                            var huesped = await responseH.Content.ReadFromJsonAsync<cHuesped>();
+                            if (huesped != null)
                             {
                                 // Billed and free guests are added together for display, e.g. 2
                                 // adults plus 1 free adult shows 3.
-                                lAdultos = huestped.ADULTOS + huestped.ADULTOS_SIN_COSTO;
-                                lMenores = huestped.MENORES + huestped.MENORES_SIN_COSTO;
-                                lFechaLlegada = huestped.FECHA_LLEGADA;
-                                lFechaSalida = huestped.FECHA_SALIDA;
-                                lNombreHuesped = huestped.NOMBRE_HUESPED;
+                                lAdultos = huesped.ADULTOS + huesped.ADULTOS_SIN_COSTO;
+                                lMenores = huesped.MENORES + huesped.MENORES_SIN_COSTO;
+                                lFechaLlegada = huesped.FECHA_LLEGADA;
+                                lFechaSalida = huesped.FECHA_SALIDA;
+                                lNombreHuesped = huesped.NOMBRE_HUESPED;
 
                                 OnPropertyChanged(nameof(lAdultos));
                                 OnPropertyChanged(nameof(lMenores));
