@@ -327,7 +327,7 @@ namespace mauiEVNOVIAAmaLlaves
 
 
                 //ARMA EL OBJETO PARA ENVIARLO AL BACK
-                var Bitacora = new Bitacora
+                var bitacora = new Bitacora
                 {
                     NOMBRE_USUARIO = "MoAp",
                     DESCRIPCION_ACCION = lDescBitacora,
@@ -361,7 +361,7 @@ namespace mauiEVNOVIAAmaLlaves
                 };
                 // The backend receives room, log entry and cleaning record together in a single
                 // POST.
-                var request = new SolicitudCambioStatus<Habitacion, Bitacora, Limpieza>(habitacion, Bitacora, limpieza);
+                var request = new SolicitudCambioStatus<Habitacion, Bitacora, Limpieza>(habitacion, bitacora, limpieza);
 
                 //ENVIAR AL SERVIDOR EL CAMBIO
                 if (lEstadoH == "S" || lEstadoH == "D" || lEstadoH == "C")
@@ -439,7 +439,7 @@ namespace mauiEVNOVIAAmaLlaves
 
 
                 //ARMA EL OBJETO PARA ENVIARLO AL BACK
-                var Bitacora = new Bitacora
+                var bitacora = new Bitacora
                 {
                     NOMBRE_USUARIO = "MoAp",
                     DESCRIPCION_ACCION = lDescBitacora,
@@ -467,7 +467,7 @@ namespace mauiEVNOVIAAmaLlaves
                     INFORMACION = HabitacionActual.INFORMACION,
                     FECHA_BLOQUEOFIN = HabitacionActual.FECHA_BLOQUEOFIN
                 };
-                var request = new SolicitudCambioStatus<Habitacion, Bitacora, Limpieza>(habitacion, Bitacora, limpieza);
+                var request = new SolicitudCambioStatus<Habitacion, Bitacora, Limpieza>(habitacion, bitacora, limpieza);
 
 
                 //ENVIAR AL SERVIDOR EL CAMBIO
@@ -550,7 +550,7 @@ namespace mauiEVNOVIAAmaLlaves
 
 
                 //ARMA EL OBJETO PARA ENVIARLO AL BACK
-                var Bitacora = new Bitacora
+                var bitacora = new Bitacora
                 {
                     NOMBRE_USUARIO = "MoAp",
                     DESCRIPCION_ACCION = lDescBitacora,
@@ -578,7 +578,7 @@ namespace mauiEVNOVIAAmaLlaves
                     INFORMACION = HabitacionActual.INFORMACION,
                     FECHA_BLOQUEOFIN = HabitacionActual.FECHA_BLOQUEOFIN
                 };
-                var request = new SolicitudCambioStatus<Habitacion, Bitacora, Limpieza>(habitacion, Bitacora, limpieza);
+                var request = new SolicitudCambioStatus<Habitacion, Bitacora, Limpieza>(habitacion, bitacora, limpieza);
 
 
                 //ENVIAR AL SERVIDOR EL CAMBIO
@@ -650,7 +650,7 @@ namespace mauiEVNOVIAAmaLlaves
 
 
                 //ARMA EL OBJETO PARA ENVIARLO AL BACK
-                var Bitacora = new Bitacora
+                var bitacora = new Bitacora
                 {
                     NOMBRE_USUARIO = "MoAp",
                     DESCRIPCION_ACCION = "DESBLOQUEO CUARTO",
@@ -678,7 +678,7 @@ namespace mauiEVNOVIAAmaLlaves
                     INFORMACION = HabitacionActual.INFORMACION,
                     FECHA_BLOQUEOFIN = HabitacionActual.FECHA_BLOQUEOFIN
                 };
-                var request = new SolicitudCambioStatus<Habitacion, Bitacora, Limpieza>(habitacion, Bitacora, limpieza);
+                var request = new SolicitudCambioStatus<Habitacion, Bitacora, Limpieza>(habitacion, bitacora, limpieza);
 
 
                 //ENVIAR AL SERVIDOR EL CAMBIO
