@@ -295,7 +295,7 @@ namespace mauiEVNOVIAAmaLlaves
             if (NotasLimpieza != null && NotasLimpieza.Length > 150)
             {
                 NotasLimpieza = NotasLimpieza.Substring(0, 150);
-                await DisplayAlert("Aviso", $"Las notas no pueden exceder los {150} caracteres.", "OK");
+                await DisplayAlert("Aviso", "Las notas no pueden exceder los 150 caracteres.", "OK");
                 return;
             }
 
